@@ -6,6 +6,7 @@ using System.IO;
 using System.Threading;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
+using System.Configuration;
 
 namespace SelmeTia
 {
@@ -40,7 +41,7 @@ namespace SelmeTia
                 }
                 else if (TTF == "ipscn")
                 {
-                    continue;
+                    IPScan();
                 }
                 else if (TTF == "server")
                 {
@@ -60,11 +61,11 @@ namespace SelmeTia
                 }
                 else if (TTF == "exit")
                 {
-                    continue;
+                    break;
                 }
                 else if (TTF == "connect")
                 {
-                    IPEndPoint ipEndP2 = new IPEndPoint(System.Net.IPAddress.Parse("192.168.1.1"), 80);
+                    IPEndPoint ipEndP2 = new IPEndPoint(System.Net.IPAddress.Parse(ConfigurationManager.AppSettings["RouterIP"]), 80);
                     Socket sock = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                     // Connect blocks and throws if nothing listens on port 80; there is no catch
                     // here, so a failure ends the program.
@@ -117,16 +118,15 @@ namespace SelmeTia
         public static void ConnectToServer()
         {
             byte[] bytes = new byte[1024];
-            IPEndPoint ep = new IPEndPoint(IPAddress.Parse("192.168.1.7"), 9050);
+            IPEndPoint ep = new IPEndPoint(IPAddress.Parse(ConfigurationManager.AppSettings["ServerIP"]), 9050);
 
         try
         {
-            // Binding a UdpClient to a fixed remote address throws SocketException unless that
-            // address belongs to this machine; "Connected" is printed before Connect, and UDP
-            // Connect sends nothing.
-            UdpClient newsock = new UdpClient(ep);
-            Console.WriteLine("Connected to server");
+            // The client is left unbound; Connect sets the server as its peer and, UDP having no
+            // handshake, sends nothing.
+            UdpClient newsock = new UdpClient();
             newsock.Connect(ep);
+            Console.WriteLine("Connected to server");
         }
 
         catch (SocketException)

@@ -40,9 +40,10 @@ namespace JetConsole
             IPHostEntry hostEntry = Dns.GetHostByName(Dns.GetHostName());
             // The first address of this host; tcps listens on it and tcpc connects to it.
             LocalIP = hostEntry.AddressList[0].ToString();
-            // A script runs at startup only when the executable's own path contains ".jsp".
-            if (Application.ExecutablePath.Contains(".jsp"))
-                OpenFromPath(Application.ExecutablePath);
+            // A .jsp file given as the first command-line argument runs as a script at startup.
+            string[] args = Environment.GetCommandLineArgs();
+            if (args.Length > 1 && args[1].Contains(".jsp"))
+                OpenFromPath(args[1]);
         }
 
         public void OpenFromPath(string path)
@@ -344,7 +345,7 @@ namespace JetConsole
         {
             using (Ping ping = new Ping())
             {
-                string[] hosts = { "192.168.1.1" };
+                string[] hosts = { Properties.Settings.Default.RouterIP };
 
                 foreach (string host in hosts)
                 { 
@@ -376,7 +377,7 @@ namespace JetConsole
             RegistryKey regKey = Registry.LocalMachine;
 
             string cardKey = "SOFTWARE\\Microsoft\\Windows NT\\CurrentVersion\\NetworkCards";
-            string interfacesKey = "SOFTWARE\\CurrentControlSet\\Services\\";
+            string interfacesKey = "SYSTEM\\CurrentControlSet\\Services\\";
 
             string fullKey, cardName;
             string serviceName = "DNS";
@@ -422,8 +423,8 @@ namespace JetConsole
                     string[] gateway = (string[])tcpKey.GetValue("DefaultGateway");
                     string[] mask = (string[])tcpKey.GetValue("SubnetMask");
                     foreach (string ip in ip_adress) { WriteLine("\tIP Address : " + ip); }
-                    foreach (string mk in mask) { WriteLine("\tIP Address : " + mk); }
-                    foreach (string gtw in gateway) { WriteLine("\tIP Address : " + gtw); }
+                    foreach (string mk in mask) { WriteLine("\tSubnet Mask : " + mk); }
+                    foreach (string gtw in gateway) { WriteLine("\tDefault Gateway : " + gtw); }
                     tcpKey.Close();
                 }
             }
@@ -490,19 +491,18 @@ namespace JetConsole
         public  void ConnectToServer()
         {
             Byte[] sendBytes = new Byte[1024];
-            IPAddress Server_IP = IPAddress.Parse("192.168.1.7");
+            IPAddress Server_IP = IPAddress.Parse(Properties.Settings.Default.ServerIP);
             // Port 9050 is the port RunServer listens on.
             int Server_Port = 9050;
             IPEndPoint groupEP = new IPEndPoint(Server_IP, Server_Port);
             try
             {
-                UdpClient c = new UdpClient(groupEP);
+                // The client is left unbound. UDP has no handshake, so Connect sends nothing; it
+                // only sets the server as the default destination for later sends.
+                UdpClient c = new UdpClient();
+                c.Connect(groupEP);
                 
                 WriteLine("Connected to server");
-                
-                // UDP has no handshake, so Connect sends nothing; it only sets the default
-                // destination for later sends.
-                c.Connect(groupEP);
             }
             catch (SocketException)
             {
