@@ -195,8 +195,12 @@ namespace Tests
                 RedirectStandardOutput = true
             };
             Process jetConsole = Process.Start(info);
-            string printed = jetConsole.StandardOutput.ReadToEnd();
-            Assert.True(jetConsole.WaitForExit(20000));
+            System.Threading.Tasks.Task<string> reading = jetConsole.StandardOutput.ReadToEndAsync();
+            bool ended = jetConsole.WaitForExit(20000);
+            if (!ended)
+                jetConsole.Kill();
+            Assert.True(ended);
+            string printed = reading.Result;
             Assert.Contains("JetSnif.exe (stand-in) started", printed);
             Assert.Contains("CS Tabbed Web Browser.exe (stand-in) started", printed);
             Assert.Contains("cmd.exe (stand-in) started", printed);
