@@ -23,11 +23,8 @@ case $program in
         bash "$root/stubs/drive-c.sh" "$run"
         cd "$run"
         export PATH=$run/bin:$PATH
-        if [ -n "$DISPLAY" ]; then
-            mono "$root/003_JetConsole/bin/Debug/net48/JetConsole.exe" "$@"
-        else
-            xvfb-run -a mono "$root/003_JetConsole/bin/Debug/net48/JetConsole.exe" "$@"
-        fi ;;
+        [ -n "$DISPLAY" ] || xvfb="xvfb-run -a"
+        $xvfb mono "$root/003_JetConsole/bin/Debug/net48/JetConsole.exe" "$@" ;;
     *)
         echo "usage: ./start.sh SelmeTia | ./start.sh JetConsole [script.jsp]"; exit 2 ;;
 esac
