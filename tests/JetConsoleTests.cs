@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 using JetForm = JetConsole.JetConsole;
 
@@ -67,8 +68,13 @@ namespace Tests
         }
 
         [Fact]
-        public void ResolveConnectsToPort80AndCountsTheBytes()
+        public void ResolveConnectsToPort80AndCountsTheBytesOrPrintsTheError()
         {
+            JetForm failing = Open();
+            failing.DoCommand("clear");
+            failing.DoCommand("resolve no.such.host.invalid");
+            failing.DoCommand("resolve 127.0.0.1");
+            Assert.Matches(new Regex(@"^//ERROR// .+\n.+\n127\.0\.0\.1\n//ERROR// .+\n$"), Shown(failing));
             Process web = StandIns.Web(80);
             try
             {
@@ -100,7 +106,7 @@ namespace Tests
             form.DoCommand("down http://www.oberon.ch/index.html");
             Assert.Contains("Download completed sucessfully", Shown(form));
             // The second, asynchronous download writes through the form's message loop.
-            Assert.True(StandIns.WaitFor(() => { Application.DoEvents(); return File.ReadAllText(saved).Contains("Stand-in page"); }));
+            Assert.True(StandIns.WaitFor(() => { Application.DoEvents(); try { return File.ReadAllText(saved).Contains("Stand-in page"); } catch (IOException) { return false; } }));
             form.DoCommand("down http://127.0.0.1:1/nothing");
             Assert.Contains("JetConsole was not able to download the file", Shown(form));
         }
@@ -127,6 +133,11 @@ namespace Tests
                 form.DoCommand("crd -g");
                 form.DoCommand("dns -f");
                 Assert.Equal("\nNetwork card : Test Card\n\tIP Address : 127.0.0.5\n\tSubnet Mask : 255.0.0.0\n\tDefault Gateway : 127.0.0.1\nDNS Servers: 127.0.0.53\n", Shown(form));
+                using (RegistryKey tcpip = Registry.LocalMachine.OpenSubKey(StandIns.TcpIp, true))
+                    tcpip.DeleteValue("DefaultGateway");
+                form.DoCommand("clear");
+                form.DoCommand("crd -g");
+                Assert.Equal("\nNetwork card : Test Card\n\tIP Address : 127.0.0.5\n\tSubnet Mask : 255.0.0.0\n", Shown(form));
             }
             finally
             {
@@ -154,6 +165,51 @@ namespace Tests
             Assert.Contains("The string was recieved by the server.", Shown(client));
             Assert.Contains("hello", Shown(server));
             Assert.DoesNotContain("Error", Shown(server) + Shown(client));
+        }
+
+        [Fact]
+        public void ServerWelcomesTheFirstDatagramAndEchoesTheNextWithTheLineTyped()
+        {
+            JetForm form = Open();
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader("my reply\n"));
+            Thread serving = new Thread(form.RunServer);
+            serving.Start();
+            try
+            {
+                using (UdpClient client = new UdpClient())
+                {
+                    Assert.True(StandIns.WaitFor(() => Shown(form).Contains("waiting for a client")));
+                    client.Client.ReceiveTimeout = 10000;
+                    client.Connect("127.0.0.1", 9050);
+                    IPEndPoint from = null;
+                    foreach (string sent in new[] { "hello", "again", "end" })
+                        client.Send(System.Text.Encoding.ASCII.GetBytes(sent), sent.Length);
+                    Assert.Equal("Welcome to RALROTRA Server ", System.Text.Encoding.ASCII.GetString(client.Receive(ref from)));
+                    Assert.Equal("again", System.Text.Encoding.ASCII.GetString(client.Receive(ref from)));
+                    Assert.Equal("my reply", System.Text.Encoding.ASCII.GetString(client.Receive(ref from)));
+                }
+                // With no more typed lines the loop ends, and the server with it.
+                Assert.True(serving.Join(10000));
+            }
+            finally { Console.SetIn(input); }
+        }
+
+        [Fact]
+        public void SearchScansTheSubnetAndWritesThroughTheFormsThread()
+        {
+            JetForm form = Open();
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Printed(() =>
+                {
+                    form.StartClick();
+                    Assert.True(StandIns.WaitFor(() => { Application.DoEvents(); return Shown(form).Contains("All done"); }));
+                });
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
+            Assert.Matches(@"All done search retrieved \d\d+ working stations", Shown(form));
         }
 
         [Fact]

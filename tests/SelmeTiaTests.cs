@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Microsoft.Win32;
 using Xunit;
 
 namespace Tests
@@ -33,9 +34,9 @@ namespace Tests
         }
 
         [Fact]
-        public void ServerWelcomesTheFirstDatagramAndEchoesTheNext()
+        public void ServerWelcomesTheFirstDatagramAndEchoesTheNextWithTheLineTyped()
         {
-            using (SelmeTia server = new SelmeTia("server"))
+            using (SelmeTia server = new SelmeTia("server", "my reply"))
             using (UdpClient client = new UdpClient())
             {
                 Assert.True(server.Prints("waiting for a client"));
@@ -46,6 +47,7 @@ namespace Tests
                 Assert.Equal("Welcome to HINC Server ", Encoding.ASCII.GetString(client.Receive(ref from)));
                 client.Send(Encoding.ASCII.GetBytes("again"), 5);
                 Assert.Equal("again", Encoding.ASCII.GetString(client.Receive(ref from)));
+                Assert.Equal("my reply", Encoding.ASCII.GetString(client.Receive(ref from)));
                 Assert.True(server.Prints("hello"));
             }
         }
@@ -68,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ConnectScansAndConnectsToARunningServer()
+        public void ConnectScansTheSubnetAndConnectsToARunningServerOrPrintsTheRouterError()
         {
             TcpListener router = new TcpListener(IPAddress.Loopback, 80);
             router.Start();
@@ -80,6 +82,7 @@ namespace Tests
                     using (SelmeTia client = new SelmeTia("connect"))
                     {
                         Assert.True(client.Prints("All done search retrieved"));
+                        Assert.Matches(@"All done search retrieved \d\d+ working stations", client.Output);
                         Assert.True(client.Prints("Connected to server"));
                         Assert.DoesNotContain("Unable to connect", client.Output);
                     }
@@ -89,10 +92,15 @@ namespace Tests
             {
                 router.Stop();
             }
+            using (SelmeTia client = new SelmeTia("connect", "exit"))
+            {
+                Assert.True(client.Ends());
+                Assert.Contains("Error - Unable to connect to router", client.Output);
+            }
         }
 
         [Fact]
-        public void RrdPrintsTheCardsOrABadKey()
+        public void RrdPrintsTheCardsTheirMissingValuesAsNoneOrABadKey()
         {
             StandIns.Init();
             StandIns.WriteNetworkKeys();
@@ -104,6 +112,14 @@ namespace Tests
                     Assert.Contains("Network card : ", selmeTia.Output);
                     Assert.Contains("*IPs : 127.0.0.5", selmeTia.Output);
                     Assert.Contains("*default gateway : 127.0.0.1", selmeTia.Output);
+                    Assert.Contains("*subnet mask : 255.0.0.0", selmeTia.Output);
+                }
+                using (RegistryKey tcpip = Registry.LocalMachine.OpenSubKey(StandIns.TcpIp, true))
+                    tcpip.DeleteValue("DefaultGateway");
+                using (SelmeTia selmeTia = new SelmeTia("rrd", "exit"))
+                {
+                    Assert.True(selmeTia.Ends());
+                    Assert.DoesNotContain("*default gateway", selmeTia.Output);
                     Assert.Contains("*subnet mask : 255.0.0.0", selmeTia.Output);
                 }
             }

@@ -24,6 +24,8 @@ namespace Tests
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "toolset-tests-registry-" + Process.GetCurrentProcess().Id));
             Environment.SetEnvironmentVariable("http_proxy", Proxy);
+            // This machine's name server stalls now and then; a LAN scan makes 254 reverse lookups.
+            Environment.SetEnvironmentVariable("RES_OPTIONS", "timeout:1 attempts:1");
             Process web = Web(8088);
             AppDomain.CurrentDomain.DomainUnload += (s, e) => web.Kill();
         }
@@ -52,6 +54,7 @@ namespace Tests
 
         public const string Cards = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\NetworkCards";
         public const string Dns = @"SYSTEM\CurrentControlSet\Services\Tcpip\Parameters";
+        public const string TcpIp = @"SYSTEM\CurrentControlSet\Services\testsvc\Parameters\Tcpip";
 
         /// <summary>Writes one card, its TCP/IP values and a name server as Windows keeps them.</summary>
         public static void WriteNetworkKeys()
@@ -60,7 +63,7 @@ namespace Tests
             card.SetValue("ServiceName", "testsvc");
             card.SetValue("Description", "Test Card");
             card.Close();
-            RegistryKey tcpip = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\testsvc\Parameters\Tcpip");
+            RegistryKey tcpip = Registry.LocalMachine.CreateSubKey(TcpIp);
             tcpip.SetValue("IPAddress", new[] { "127.0.0.5" });
             tcpip.SetValue("SubnetMask", new[] { "255.0.0.0" });
             tcpip.SetValue("DefaultGateway", new[] { "127.0.0.1" });

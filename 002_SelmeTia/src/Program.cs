@@ -67,9 +67,18 @@ namespace SelmeTia
                 {
                     IPEndPoint ipEndP2 = new IPEndPoint(System.Net.IPAddress.Parse(ConfigurationManager.AppSettings["RouterIP"]), 80);
                     Socket sock = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
-                    // Connect blocks and throws if nothing listens on port 80; there is no catch
-                    // here, so a failure ends the program.
-                    sock.Connect(ipEndP2);
+                    // Connect blocks and throws if nothing listens on port 80; the error is printed
+                    // and the prompt comes back.
+                    try
+                    {
+                        sock.Connect(ipEndP2);
+                    }
+                    catch (SocketException)
+                    {
+                        Console.WriteLine("Error - Unable to connect to router");
+                        continue;
+                    }
+                    sock.Close();
 
                     StartClick();
                     ConnectToServer();
@@ -127,6 +136,7 @@ namespace SelmeTia
             UdpClient newsock = new UdpClient();
             newsock.Connect(ep);
             Console.WriteLine("Connected to server");
+            newsock.Close();
         }
 
         catch (SocketException)
@@ -142,13 +152,15 @@ namespace SelmeTia
 
         public static void MainTCPs()
         {
+            TcpListener myList = null;
+            Socket s = null;
             try
             {
                 // The listener binds to LocalIP rather than IPAddress.Any, so it accepts only
                 // connections made to that one address.
                 IPAddress ipAd = IPAddress.Parse(LocalIP);
                 /* Initializes the Listener */
-                TcpListener myList = new TcpListener(ipAd, 8001);
+                myList = new TcpListener(ipAd, 8001);
 
 
                 /* Start Listeneting at the specified port */
@@ -162,7 +174,7 @@ namespace SelmeTia
 
                 // Blocks the whole console until a client connects; only one client is served per
                 // "tcp -s" command.
-                Socket s = myList.AcceptSocket();
+                s = myList.AcceptSocket();
                 Console.WriteLine("Connection accepted from " + s.RemoteEndPoint);
 
                 while (true)
@@ -182,8 +194,8 @@ namespace SelmeTia
                         Message += Convert.ToChar(b[i]);
                     }
 
-                    // Leaving the loop closes the socket and stops the listener, so the next "tcp
-                    // -s" must bind port 8001 afresh.
+                    // Leaving the loop, or an error, closes the socket and stops the listener, so
+                    // the next "tcp -s" must bind port 8001 afresh.
                     if (Message == "quit" || Message == "Quit" || Message == "QUIT")
                         break;
 
@@ -192,23 +204,27 @@ namespace SelmeTia
                     s.Send(asen.GetBytes("The string was recieved by the server."));
                 }
 
-                s.Close();
-
-                myList.Stop();
-
             }
 
             catch (Exception)
             {
                 Console.WriteLine("Error..... Could not create the server");
             }
+            finally
+            {
+                if (s != null)
+                    s.Close();
+
+                if (myList != null)
+                    myList.Stop();
+            }
         }
 
         public static void MainTCPc()
         {
+            TcpClient tcpclnt = new TcpClient();
             try
             {
-                TcpClient tcpclnt = new TcpClient();
                 Console.WriteLine("Connecting.....");
 
                 // The client connects to its own LocalIP, so it reaches a server on this machine
@@ -245,12 +261,15 @@ namespace SelmeTia
                     Console.WriteLine("");
                 }
 
-                tcpclnt.Close();
             }
 
             catch (Exception)
             {
                 Console.WriteLine("Error..... Could not connect to the server");
+            }
+            finally
+            {
+                tcpclnt.Close();
             }
 
 
@@ -302,12 +321,11 @@ namespace SelmeTia
             int last2;
             last = wtf.LastIndexOf(".");
             last2 = wtf.LastIndexOf(".");
-            string cmp = wtf.Substring(last + 1);
-            string cmp2 = wtf.Substring(last2 + 1);
+            string cmp = "1";
+            string cmp2 = "254";
             int found = 0;
             System.Diagnostics.Debug.WriteLine(cmp + " " + cmp2);
-            // cmp and cmp2 come from the same index in the same string, so the loop runs exactly
-            // once and probes only the machine's own address.
+            // The loop probes every host address of wtf's subnet, from .1 to .254.
             int count = int.Parse(cmp);
                 while (count <= int.Parse(cmp2))
                 {
@@ -336,6 +354,7 @@ namespace SelmeTia
 
         public static void RunServer()
         {
+            UdpClient newsock = null;
 
             try
             {
@@ -345,7 +364,7 @@ namespace SelmeTia
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 9050);
                 // Binding port 9050 on all addresses throws if another socket already holds it;
                 // the catch reports this as "server is either running".
-                UdpClient newsock = new UdpClient(ep);
+                newsock = new UdpClient(ep);
                 Console.WriteLine("waiting for a client");
                 IPEndPoint sender = new IPEndPoint(IPAddress.Any, 0);
                 bytes = newsock.Receive(ref sender);
@@ -368,9 +387,9 @@ namespace SelmeTia
 
                     Console.Write("\\SRVR~$ ");
                     kjh = Console.ReadLine();
-                    // The typed line is encoded into bytes, but the next Receive replaces bytes
-                    // before it is sent.
+                    // The typed line is sent to the same sender as the reply.
                     bytes = Encoding.ASCII.GetBytes(kjh);
+                    newsock.Send(bytes, bytes.Length, sender);
                 }
 
 
@@ -382,6 +401,11 @@ namespace SelmeTia
             {
                 Console.WriteLine("An error was encountered - The server is either running or no network is available");
             } 
+            finally
+            {
+                if (newsock != null)
+                    newsock.Close();
+            }
 
     }
 
@@ -423,6 +447,7 @@ namespace SelmeTia
             if (response != null)
             {
                 Console.WriteLine(response.StatusCode);
+                response.Close();
             }
         }
         public static void GrabCard()
@@ -466,6 +491,7 @@ namespace SelmeTia
                 string serviceName = (string)subKey.GetValue("ServiceName");
                 deviceName = subKey.ToString();
                 Console.WriteLine("\nNetwork card : " + deviceName.ToString());
+                subKey.Close();
                 // Each card's service name picks its TCP/IP parameters key; a missing ServiceName
                 // value gives a null serviceName, which joins as an empty string.
                 configSubKeyCompleteName = configSubKeyName + serviceName + @"\Parameters\TCPip";
@@ -482,11 +508,12 @@ namespace SelmeTia
                 string[] defaultGateway = (string[])configSubKey.GetValue("DefaultGateway");
                 string[] subnetMask = (string[])configSubKey.GetValue("SubnetMask");
 
-                foreach (string IP in IPs)
+                // A missing value gives null, and is listed as no entries.
+                foreach (string IP in IPs ?? new string[0])
                     Console.WriteLine("\t\t*IPs : " + IP);
-                foreach (string gateway in defaultGateway)
+                foreach (string gateway in defaultGateway ?? new string[0])
                     Console.WriteLine("\t\t*default gateway : " + gateway);
-                foreach (string mask in subnetMask)
+                foreach (string mask in subnetMask ?? new string[0])
                     Console.WriteLine("\t\t*subnet mask : " + mask);
 
                 configSubKey.Close();

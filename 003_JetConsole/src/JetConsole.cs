@@ -16,8 +16,8 @@ namespace JetConsole
     public partial class JetConsole : Form
     {
         /// <summary>
-        /// Path of the last script picked through "load script"; readLineScript shows it in its
-        /// error line.
+        /// Path of the last script given at start or picked through "load script"; readLineScript
+        /// shows it in its error line.
         /// </summary>
         public string script = "";
         /// <summary>
@@ -48,6 +48,7 @@ namespace JetConsole
 
         public void OpenFromPath(string path)
         {
+            script = path;
             readLineScript(path);
         }
 
@@ -91,7 +92,8 @@ namespace JetConsole
                 // A bare "resolve" has no trailing space, so the word itself is passed on as the
                 // host name.
                 string re = command.Replace("resolve ", "");
-                Resolve(re);
+                try { Resolve(re); }
+                catch (SocketException xe) { WriteLine("//ERROR// " + xe.Message); }
             }
             else if (command == "sock")
             {
@@ -111,6 +113,7 @@ namespace JetConsole
             {
                 string down = command.Replace("down ", "");
                 string name = down.Replace("http://", "");
+                name = name.Replace("https://", "");
                 name = name.Replace("/", "");
                 DownloadFile(down, name);
             }
@@ -152,8 +155,8 @@ namespace JetConsole
                 openFileDialog1.Filter = "JetScrip|*.jsp";
                 if (DialogResult.OK == openFileDialog1.ShowDialog())
                 {
-                    readLineScript(openFileDialog1.FileName);
                     script = openFileDialog1.FileName;
+                    readLineScript(openFileDialog1.FileName);
                 }
             }
             else
@@ -168,9 +171,10 @@ namespace JetConsole
         public void readLineScript(string path)
         {
             WriteLine("//EXECUTING// [started]");
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(path);
+                sr = new StreamReader(path);
                 string line = sr.ReadLine();
                 // Only the first line is checked for echo on or off; the flag then covers every
                 // line of this script.
@@ -184,13 +188,12 @@ namespace JetConsole
 
                 }
 
-                sr.Close();
             }
             catch (Exception xe)
             {
                 WriteLine("//ERROR// Unable to compile " + script);
             }
-            finally { WriteLine("//EXECUTING// [final block]"); }
+            finally { if (sr != null) sr.Close(); WriteLine("//EXECUTING// [final block]"); }
         }
         /// <summary>
         /// Rebuilds the text line by line, so line endings become Environment.NewLine and one is
@@ -228,8 +231,8 @@ namespace JetConsole
         public void Write(string content) { textBox1.AppendText(content != null ? content : "");}
         public void Clear() { textBox1.Text = ""; }
         /// <summary>
-        /// Prints the canonical name and first address, then opens port 80 there and sends a fixed
-        /// GET request.
+        /// Prints the canonical name and first address, then opens port 80 there and sends a GET
+        /// request for the host's page.
         /// </summary>
         public void Resolve(String resolve)
         {
@@ -249,7 +252,8 @@ namespace JetConsole
  
  
             	    // Connect to the contentious host. 
-			server.Connect(ep); 
+			try { server.Connect(ep); }
+			catch (SocketException) { server.Close(); throw; }
              if (server.Connected)
                  WriteLine("Socket connected ... [OK]");
  
@@ -258,7 +262,7 @@ namespace JetConsole
              Encoding ASCII = Encoding.ASCII; 
              // "Connection: Close" asks the server to close after the response, and that close is
              // what ends the read loop.
-             string Get = "GET / HTTP/1.1\r\nHost: www. google.com\r\n" + "Connection: Close\r\n\r\n";
+             string Get = "GET / HTTP/1.1\r\nHost: " + resolve + "\r\n" + "Connection: Close\r\n\r\n";
 			byte[] ByteGet = ASCII.GetBytes(Get); 
 			byte[] RecvBytes = new byte[256]; 
 			string strRetPage = null;
@@ -406,6 +410,7 @@ namespace JetConsole
                 }
                 serviceName = (string)ckey.GetValue("ServiceName");
                 cardName = (string)ckey.GetValue("Description");
+                ckey.Close();
                 WriteLine("\nNetwork card : " + cardName);
                 value = interfacesKey + serviceName + "\\Parameters\\Tcpip";
                 RegistryKey tcpKey = regKey.OpenSubKey(value);
@@ -422,9 +427,10 @@ namespace JetConsole
                     string[] ip_adress = (string[])tcpKey.GetValue("IPAddress");
                     string[] gateway = (string[])tcpKey.GetValue("DefaultGateway");
                     string[] mask = (string[])tcpKey.GetValue("SubnetMask");
-                    foreach (string ip in ip_adress) { WriteLine("\tIP Address : " + ip); }
-                    foreach (string mk in mask) { WriteLine("\tSubnet Mask : " + mk); }
-                    foreach (string gtw in gateway) { WriteLine("\tDefault Gateway : " + gtw); }
+                    // A missing value gives null, and is listed as no entries.
+                    foreach (string ip in ip_adress ?? new string[0]) { WriteLine("\tIP Address : " + ip); }
+                    foreach (string mk in mask ?? new string[0]) { WriteLine("\tSubnet Mask : " + mk); }
+                    foreach (string gtw in gateway ?? new string[0]) { WriteLine("\tDefault Gateway : " + gtw); }
                     tcpKey.Close();
                 }
             }
@@ -503,6 +509,7 @@ namespace JetConsole
                 c.Connect(groupEP);
                 
                 WriteLine("Connected to server");
+                c.Close();
             }
             catch (SocketException)
             {
@@ -516,6 +523,8 @@ namespace JetConsole
         /// </summary>
         public void MainTCPs()
         {
+            TcpListener server = null;
+            Socket s = null;
             try
             {
 
@@ -523,13 +532,13 @@ namespace JetConsole
                 IPAddress localAddr = IPAddress.Parse(LocalIP);
 
                 // Port 8001 must match the port MainTCPc connects to.
-                TcpListener server = new TcpListener(localAddr, 8001);
+                server = new TcpListener(localAddr, 8001);
                 server.Start();
                 WriteLine("The server is running at port 8001...");
                 WriteLine("The local End point is  :" + server.LocalEndpoint);
                 WriteLine("Waiting for a connection.....");
 
-                Socket s = server.AcceptSocket();
+                s = server.AcceptSocket();
                 WriteLine("Connection accepted from " + s.RemoteEndPoint);
 
                 while (true)
@@ -554,14 +563,15 @@ namespace JetConsole
                     // Every message except quit gets the same 38-byte acknowledgement.
                     s.Send(asen.GetBytes("The string was recieved by the server."));
                 }
-
-
-                s.Close();
-                server.Stop();
             }
             catch (Exception)
             {
                 WriteLine("Error..... Could not create the server");
+            }
+            finally
+            {
+                if (s != null) s.Close();
+                if (server != null) server.Stop();
             }
         }
         
@@ -570,10 +580,10 @@ namespace JetConsole
         /// </summary>
         public void MainTCPc()
         {
+            TcpClient tcpclnt = new TcpClient();
             try
             {
 
-                TcpClient tcpclnt = new TcpClient();
                 WriteLine("Connecting.....");
 
 
@@ -612,12 +622,12 @@ namespace JetConsole
                     WriteLine("");
                 }
 
-                tcpclnt.Close();
             }
             catch (Exception)
             {
                 WriteLine("Error..... Could not connect to the server");
             }
+            finally { tcpclnt.Close(); }
         }
         
         public void StartClick()
@@ -658,11 +668,13 @@ namespace JetConsole
         public void Serche()
         {
             
-            WriteLine("-- >>> >> >>> Found station <<< << <<< -- ");
+            // This runs on the search thread, so the text box is written through the form's thread.
+            Invoke(new Action<string>(WriteLine), "-- >>> >> >>> Found station <<< << <<< -- ");
             int indexWTF = wtf.LastIndexOf(".");
             int indexWTF2 = wtf.LastIndexOf(".");
-            string startAt = wtf.Substring(indexWTF + 1);
-            string endAt = wtf.Substring(indexWTF2 + 1);
+            // Every host address of wtf's subnet, from .1 to .254.
+            string startAt = "1";
+            string endAt = "254";
             int count = 0;
             Debug.WriteLine(startAt + " " + endAt);
             int start = int.Parse(startAt);
@@ -694,20 +706,22 @@ namespace JetConsole
                 }
                 start++;
             }
-            WriteLine("All done search retrieved " + count + " working stations.");
+            Invoke(new Action<string>(WriteLine), "All done search retrieved " + count + " working stations.");
         }
         /// <summary>
         /// Listens for UDP on every local address at port 9050. The first datagram gets a welcome
-        /// reply, and later ones are echoed back. Only an exception leaves the loop.
+        /// reply, and later ones are echoed back, followed by the line typed. Only an exception
+        /// leaves the loop.
         /// </summary>
         public void RunServer()
         {
+            UdpClient s = null;
 
             try
             {
                 Byte[] receiveBytes = new Byte[1024];
                 IPEndPoint groupEP = new IPEndPoint(IPAddress.Any, 9050);
-                UdpClient s = new UdpClient(groupEP);
+                s = new UdpClient(groupEP);
                 WriteLine("waiting for a client");
              
 
@@ -731,6 +745,7 @@ namespace JetConsole
                     Write(@"\SRVR~$ ");
                     conc = Console.ReadLine();
                     receiveBytes = Encoding.ASCII.GetBytes(conc);
+                    s.Send(receiveBytes, receiveBytes.Length, RemoteIpEndPoint);
                 }
 
 
@@ -740,6 +755,10 @@ namespace JetConsole
                 WriteLine("An error was encountered - The server is either running or no network is available");
 
 
+            }
+            finally
+            {
+                if (s != null) s.Close();
             }
 
         }
@@ -785,6 +804,7 @@ namespace JetConsole
             if (response != null)
             {
                 WriteLine(response.StatusCode.ToString());
+                response.Close();
             }
         }
     }
