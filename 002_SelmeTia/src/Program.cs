@@ -30,48 +30,48 @@ namespace SelmeTia
             LocalIP = host.AddressList[0].ToString();
             Console.WriteLine("Your IP : " + host.AddressList[0].ToString());  
             
-            string TTF = "";
+            string command = "";
             while (1 == 1)
             {
                 Console.Write("[" + Dns.GetHostName() + "]~$ ");
-                TTF = Console.ReadLine();
+                command = Console.ReadLine();
 
-                if (TTF == "")
+                if (command == "")
                 {
                 }
-                else if (TTF == "ipscn")
+                else if (command == "ipscn")
                 {
                     IPScan();
                 }
-                else if (TTF == "server")
+                else if (command == "server")
                 {
                     RunServer();
                 }
-                else if (TTF == "rrd")
+                else if (command == "rrd")
                 {
                     GrabCard();
                 }
-                else if (TTF == "tcp -s")
+                else if (command == "tcp -s")
                 {
                     MainTCPs();
                 }
-                else if (TTF == "tcp -c")
+                else if (command == "tcp -c")
                 {
                     MainTCPc();
                 }
-                else if (TTF == "exit")
+                else if (command == "exit")
                 {
                     break;
                 }
-                else if (TTF == "connect")
+                else if (command == "connect")
                 {
-                    IPEndPoint ipEndP2 = new IPEndPoint(System.Net.IPAddress.Parse(ConfigurationManager.AppSettings["RouterIP"]), 80);
+                    IPEndPoint routerEP = new IPEndPoint(System.Net.IPAddress.Parse(ConfigurationManager.AppSettings["RouterIP"]), 80);
                     Socket sock = new Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
                     // Connect blocks and throws if nothing listens on port 80; the error is printed
                     // and the prompt comes back.
                     try
                     {
-                        sock.Connect(ipEndP2);
+                        sock.Connect(routerEP);
                     }
                     catch (SocketException)
                     {
@@ -83,7 +83,7 @@ namespace SelmeTia
                     StartClick();
                     ConnectToServer();
                 }
-                else if (TTF == "help")
+                else if (command == "help")
                 {
                     Console.WriteLine("");
                     Console.WriteLine("help   : Shows the command list");
@@ -94,7 +94,7 @@ namespace SelmeTia
                     Console.WriteLine("rrd    : ");
                     Console.WriteLine("");
                 }
-                else if (TTF == "clear")
+                else if (command == "clear")
                 {
                     Console.Clear();
                 }
@@ -104,7 +104,7 @@ namespace SelmeTia
                 else
                 {
                     // if the input is not a command
-                    Console.WriteLine("Unknown command '" + TTF + "'");
+                    Console.WriteLine("Unknown command '" + command + "'");
                 }
 
 
@@ -126,7 +126,6 @@ namespace SelmeTia
 
         public static void ConnectToServer()
         {
-            byte[] bytes = new byte[1024];
             IPEndPoint ep = new IPEndPoint(IPAddress.Parse(ConfigurationManager.AppSettings["ServerIP"]), 9050);
 
         try
@@ -275,7 +274,7 @@ namespace SelmeTia
 
         }
 
-        public static string wtf = "";
+        public static string searchIP = "";
 
         public static void StartClick()
         {
@@ -283,9 +282,9 @@ namespace SelmeTia
 
             for (int i = 0; i < addr.Length; i++)
             {
-                // Each pass overwrites wtf, so the scan uses the last address in AddressList,
+                // Each pass overwrites searchIP, so the scan uses the last address in AddressList,
                 // which can differ from LocalIP (the first entry).
-                wtf = addr[i].ToString();
+                searchIP = addr[i].ToString();
             }
 
 
@@ -293,10 +292,9 @@ namespace SelmeTia
 
             try
             {
-                // Both parses read the same string and their results go unused; they only check
-                // that wtf is a valid address before the thread is started.
-                IPAddress srtIP = IPAddress.Parse(wtf);
-                IPAddress endIP = IPAddress.Parse(wtf);
+                // The parse only checks that searchIP is a valid address before the thread is
+                // started.
+                IPAddress.Parse(searchIP);
             }
             catch (FormatException)
             {
@@ -317,25 +315,23 @@ namespace SelmeTia
         {
 
             Console.WriteLine("-- >>> >> >>> Found station <<< << <<< -- ");
-            int last;
-            int last2;
-            last = wtf.LastIndexOf(".");
-            last2 = wtf.LastIndexOf(".");
-            string cmp = "1";
-            string cmp2 = "254";
+            int lastDot;
+            lastDot = searchIP.LastIndexOf(".");
+            string startAt = "1";
+            string endAt = "254";
             int found = 0;
-            System.Diagnostics.Debug.WriteLine(cmp + " " + cmp2);
-            // The loop probes every host address of wtf's subnet, from .1 to .254.
-            int count = int.Parse(cmp);
-                while (count <= int.Parse(cmp2))
+            System.Diagnostics.Debug.WriteLine(startAt + " " + endAt);
+            // The loop probes every host address of searchIP's subnet, from .1 to .254.
+            int count = int.Parse(startAt);
+                while (count <= int.Parse(endAt))
                 {
                     try
                     {
-                        string throb = wtf.Substring(0, last2 + 1);
-                        System.Diagnostics.Debug.WriteLine(wtf.Substring(0, last2 + 1) + count);
+                        string prefix = searchIP.Substring(0, lastDot + 1);
+                        System.Diagnostics.Debug.WriteLine(prefix + count);
                         // A reverse lookup that fails throws and is swallowed below, so only
                         // addresses that resolve to a host name are counted in found.
-                        IPHostEntry ipHostInfo = Dns.GetHostByAddress(throb + count);
+                        IPHostEntry ipHostInfo = Dns.GetHostByAddress(prefix + count);
                         Console.WriteLine(ipHostInfo.HostName);
                         found++;
                     }
@@ -360,7 +356,7 @@ namespace SelmeTia
             {
                 // This will start a Server
 
-                byte[] bytes = new byte[1024];
+                byte[] bytes;
                 IPEndPoint ep = new IPEndPoint(IPAddress.Any, 9050);
                 // Binding port 9050 on all addresses throws if another socket already holds it;
                 // the catch reports this as "server is either running".
@@ -376,7 +372,7 @@ namespace SelmeTia
                 // The first datagram's sender becomes the reply target; each later Receive
                 // overwrites sender with whoever sent last.
                 newsock.Send(bytes, bytes.Length, sender);
-                string kjh = "";
+                string typed = "";
 
                 while (true)
                 {
@@ -386,9 +382,9 @@ namespace SelmeTia
                     newsock.Send(bytes, bytes.Length, sender);
 
                     Console.Write("\\SRVR~$ ");
-                    kjh = Console.ReadLine();
+                    typed = Console.ReadLine();
                     // The typed line is sent to the same sender as the reply.
-                    bytes = Encoding.ASCII.GetBytes(kjh);
+                    bytes = Encoding.ASCII.GetBytes(typed);
                     newsock.Send(bytes, bytes.Length, sender);
                 }
 
@@ -413,7 +409,6 @@ namespace SelmeTia
 
         public static void serverUp()
         {
-            NetworkInterface[] adapters = NetworkInterface.GetAllNetworkInterfaces();
             bool result = NetworkInterface.GetIsNetworkAvailable();
 
             if (result == true)
@@ -490,7 +485,7 @@ namespace SelmeTia
                 // get service name and construct card configuration query
                 string serviceName = (string)subKey.GetValue("ServiceName");
                 deviceName = subKey.ToString();
-                Console.WriteLine("\nNetwork card : " + deviceName.ToString());
+                Console.WriteLine("\nNetwork card : " + deviceName);
                 subKey.Close();
                 // Each card's service name picks its TCP/IP parameters key; a missing ServiceName
                 // value gives a null serviceName, which joins as an empty string.
