@@ -24,7 +24,7 @@ namespace JetConsole
         /// Set only from a script's first line, and kept after that script ends.
         /// </summary>
         public bool echoOff = false;
-        public string wtf = "";
+        public string searchIP = "";
         public string LocalIP = "";
         public Thread sercher;
         public JetConsole()
@@ -80,7 +80,7 @@ namespace JetConsole
                     WriteLine("Thread started sucessfully ... [OK]");
                     Process.Start("C:\\JetBrowser4\\bin\\JetSnif\\Debug\\JetSnif.exe");
                 }
-                catch (Exception xe)
+                catch (Exception)
                 {
                     WriteLine("ERROR:Failed to start Thread ... ");
                     WriteLine("Thread started sucessfully ... [FAIL]");
@@ -97,13 +97,13 @@ namespace JetConsole
             }
             else if (command == "sock")
             {
-                SocketExcept tst = new SocketExcept();
-                tst.mMain();
+                SocketExcept socketTest = new SocketExcept();
+                socketTest.mMain();
             }
             else if (command == "srvr")
             {
-                httpRequest xtr = new httpRequest();
-                xtr.mMain();
+                httpRequest request = new httpRequest();
+                request.mMain();
             }
             else if (command == "ipconfig")
             {
@@ -144,8 +144,8 @@ namespace JetConsole
             else if (command == "cmd") { start("cmd"); } 
             else if (command.Contains("read "))
             {
-                string fi = command.Replace("read ", "");
-                Write(readTextFile(fi));
+                string file = command.Replace("read ", "");
+                Write(readTextFile(file));
                 Write("\n");
             }
             else if (command == "load script")
@@ -189,7 +189,7 @@ namespace JetConsole
                 }
 
             }
-            catch (Exception xe)
+            catch (Exception)
             {
                 WriteLine("//ERROR// Unable to compile " + script);
             }
@@ -206,19 +206,19 @@ namespace JetConsole
             StreamReader st = new StreamReader(path);
             string data = st.ReadToEnd();
             st.Close();
-            StringReader ae = new StringReader(data);
+            StringReader reader = new StringReader(data);
             int count = 0;
-            while (ae.ReadLine() != null) { count++; }
+            while (reader.ReadLine() != null) { count++; }
             // The decrement and the inclusive loop bound cancel out, so exactly count lines are
             // read back.
             count--;
-            ae = new StringReader(data);
-            string retURN = "";
+            reader = new StringReader(data);
+            string text = "";
             for (int i = 0; i <= count; i++)
             {
-                retURN += ae.ReadLine() + System.Environment.NewLine;
+                text += reader.ReadLine() + System.Environment.NewLine;
             }
-            return retURN;
+            return text;
 
         }
         public void WriteLine(string content)
@@ -237,8 +237,7 @@ namespace JetConsole
         public void Resolve(String resolve)
         {
             IPHostEntry  host =  Dns.Resolve(resolve);
-            WriteLine( host.HostName.ToString());
-            String[] aliases = host.Aliases;
+            WriteLine( host.HostName);
 			IPAddress[] addresses = host.AddressList; 
             WriteLine(addresses[0].ToString());
             
@@ -272,7 +271,6 @@ namespace JetConsole
              // first 256-byte block only.
              int bytes = server.Receive(RecvBytes,RecvBytes.Length,0);
              WriteLine(bytes +" bytes");
-             strRetPage = null;
  
              //Receive the first block of data and display it to the page
              strRetPage = strRetPage + ASCII.GetString(RecvBytes,0,bytes);
@@ -291,14 +289,13 @@ namespace JetConsole
 			server.Close(); 
         }
         public void IPconfig() {
-            string hostName="";
-            hostName = Dns.GetHostName();
+            string hostName = Dns.GetHostName();
             IPHostEntry myEntry = Dns.GetHostEntry(hostName);
             IPAddress[] addr = myEntry.AddressList;
             // Takes the last address of the host entry, while LocalIP takes the first.
             string IP = addr[addr.Length -1].ToString();
             WriteLine("Current computer : ");         
-            WriteLine(Dns.GetHostName() + " at " + IP );
+            WriteLine(hostName + " at " + IP );
             WriteLine("For more info on the activated connections try the command \"net view\"");
             
         }
@@ -306,13 +303,13 @@ namespace JetConsole
         /// Saves under a fixed Downloads folder with the name built in DoCommand. Any exception,
         /// including a missing folder, is reported as one failure line.
         /// </summary>
-        public void DownloadFile(string one, string name){
-            WriteLine("Trying to download file from " + one);
+        public void DownloadFile(string url, string name){
+            WriteLine("Trying to download file from " + url);
             try
             {
                 WebClient web = new WebClient();
-                web.DownloadFile(one, "C:\\JetBrowser4\\Downloads\\" + name);
-                web.DownloadFileAsync(new Uri(one), "C:\\JetBrowser4\\Downloads\\" + name);
+                web.DownloadFile(url, "C:\\JetBrowser4\\Downloads\\" + name);
+                web.DownloadFileAsync(new Uri(url), "C:\\JetBrowser4\\Downloads\\" + name);
 
 
             }
@@ -384,8 +381,8 @@ namespace JetConsole
             string interfacesKey = "SYSTEM\\CurrentControlSet\\Services\\";
 
             string fullKey, cardName;
-            string serviceName = "DNS";
-            string value = "DNS";
+            string serviceName;
+            string tcpKeyName;
 
             RegistryKey cardsKey = regKey.OpenSubKey(cardKey);
 
@@ -412,8 +409,8 @@ namespace JetConsole
                 cardName = (string)ckey.GetValue("Description");
                 ckey.Close();
                 WriteLine("\nNetwork card : " + cardName);
-                value = interfacesKey + serviceName + "\\Parameters\\Tcpip";
-                RegistryKey tcpKey = regKey.OpenSubKey(value);
+                tcpKeyName = interfacesKey + serviceName + "\\Parameters\\Tcpip";
+                RegistryKey tcpKey = regKey.OpenSubKey(tcpKeyName);
                 
 
                 if (tcpKey == null)
@@ -496,7 +493,6 @@ namespace JetConsole
         }
         public  void ConnectToServer()
         {
-            Byte[] sendBytes = new Byte[1024];
             IPAddress Server_IP = IPAddress.Parse(Properties.Settings.Default.ServerIP);
             // Port 9050 is the port RunServer listens on.
             int Server_Port = 9050;
@@ -633,14 +629,14 @@ namespace JetConsole
         public void StartClick()
         {
             IPHostEntry getip = Dns.GetHostByName(Dns.GetHostName());
-            IPAddress[] wasd = getip.AddressList;
+            IPAddress[] addresses = getip.AddressList;
 
 
-            for (int index = 0; index < wasd.Length; index++)
+            for (int index = 0; index < addresses.Length; index++)
             {
 
-                // After the loop, wtf holds the last address in the list.
-                wtf = wasd[index].ToString();
+                // After the loop, searchIP holds the last address in the list.
+                searchIP = addresses[index].ToString();
                 
             }
  
@@ -648,10 +644,9 @@ namespace JetConsole
             try
             {
 
-                // Both parses only check that wtf is an address; a bad one returns before the
+                // The parse only checks that searchIP is an address; a bad one returns before the
                 // thread starts.
-                IPAddress start = IPAddress.Parse(wtf);
-                IPAddress end = IPAddress.Parse(wtf);
+                IPAddress.Parse(searchIP);
 
             }
             catch (FormatException)
@@ -670,9 +665,8 @@ namespace JetConsole
             
             // This runs on the search thread, so the text box is written through the form's thread.
             Invoke(new Action<string>(WriteLine), "-- >>> >> >>> Found station <<< << <<< -- ");
-            int indexWTF = wtf.LastIndexOf(".");
-            int indexWTF2 = wtf.LastIndexOf(".");
-            // Every host address of wtf's subnet, from .1 to .254.
+            int lastDot = searchIP.LastIndexOf(".");
+            // Every host address of searchIP's subnet, from .1 to .254.
             string startAt = "1";
             string endAt = "254";
             int count = 0;
@@ -683,14 +677,14 @@ namespace JetConsole
 
                 try
                 {
-                    string newIP = wtf.Substring(0, indexWTF2 + 1);
+                    string prefix = searchIP.Substring(0, lastDot + 1);
 
-                    Debug.WriteLine(wtf.Substring(0, indexWTF2 + 1) + start);
+                    Debug.WriteLine(prefix + start);
 
 
                     // This is a reverse lookup. Failures are swallowed, so only addresses that
                     // resolve are counted.
-                    IPHostEntry getIPHostEntry = Dns.GetHostByAddress(newIP + start);
+                    IPHostEntry getIPHostEntry = Dns.GetHostByAddress(prefix + start);
                     Console.WriteLine(getIPHostEntry.HostName);
                     count++;
                 }
@@ -719,7 +713,7 @@ namespace JetConsole
 
             try
             {
-                Byte[] receiveBytes = new Byte[1024];
+                Byte[] receiveBytes;
                 IPEndPoint groupEP = new IPEndPoint(IPAddress.Any, 9050);
                 s = new UdpClient(groupEP);
                 WriteLine("waiting for a client");
@@ -736,21 +730,21 @@ namespace JetConsole
                 string reply = "Welcome to RALROTRA Server ";
                 receiveBytes = Encoding.ASCII.GetBytes(reply);
                 s.Send(receiveBytes, receiveBytes.Length, RemoteIpEndPoint);
-                string conc = "";
+                string typed = "";
                 while (true)
                 {
                     receiveBytes = s.Receive(ref RemoteIpEndPoint);
                     WriteLine(Encoding.ASCII.GetString(receiveBytes, 0, receiveBytes.Length));
                     s.Send(receiveBytes, receiveBytes.Length, RemoteIpEndPoint);
                     Write(@"\SRVR~$ ");
-                    conc = Console.ReadLine();
-                    receiveBytes = Encoding.ASCII.GetBytes(conc);
+                    typed = Console.ReadLine();
+                    receiveBytes = Encoding.ASCII.GetBytes(typed);
                     s.Send(receiveBytes, receiveBytes.Length, RemoteIpEndPoint);
                 }
 
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 WriteLine("An error was encountered - The server is either running or no network is available");
 
@@ -764,7 +758,6 @@ namespace JetConsole
         }
         public void serverUp()
         {
-            NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
             bool myStatus = NetworkInterface.GetIsNetworkAvailable();
 
             // Only GetIsNetworkAvailable decides the answer.
